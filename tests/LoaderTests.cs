@@ -14,7 +14,7 @@ namespace UnloadDll {
                 WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true
             };
             using (var loader = Process.Start(start)) {
-                var lines = loader.StandardOutput.ReadToEnd().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                var lines = loader.StandardOutput.ReadToEnd().Split('\n');
                 loader.WaitForExit();
                 Assert.Equal(0, loader.ExitCode);
                 Assert.Contains("test repeat 3999", lines);
